@@ -394,7 +394,7 @@ namespace DianTai
                     Vw = (int)sum;
                     CMD_DATA_BYTE[256] = (byte)Vl;
                     CMD_DATA_BYTE[257] = (byte)Vw;
-                    serialPortx.Write(CMD_DATA_BYTE, 0, CMD_DATA_BYTE.Length);
+                    serialPortx.Write(CMD_DATA_BYTE, 0, 258);
                 }
 
             }
