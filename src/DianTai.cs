@@ -135,37 +135,37 @@ namespace DianTai
         /// <param name="e"></param>
         private void buttonTurnOn_Click(object sender, EventArgs e)
         {
-            serialPortx.WriteTimeout = 1000;
-            // A value of -1 is SerialPort.InfiniteTimeout: reads, including ReadTo in the modem
-            // boot step, wait with no limit.
-            serialPortx.ReadTimeout = -1;
-            serialPortx.NewLine = "\r\n";
-            serialPortx.PortName = comboBoxSerialPort.Text;    ///串口名 
-            //设置串口波特率
-            serialPortx.BaudRate = Convert.ToInt32(comboBoxBaudRate.Text);  ///设置波特率
-            //串口数据位
-            serialPortx.DataBits = Convert.ToInt32(comboBoxDataBit.Text);
-            //串口停止位
-            if (comboBoxStopBit.Text == "1.0")
-                serialPortx.StopBits = StopBits.One;
-            else if (comboBoxStopBit.Text == "1.5")
-                serialPortx.StopBits = StopBits.OnePointFive;
-            else if (comboBoxStopBit.Text == "2.0")
-                serialPortx.StopBits = StopBits.Two;
-            else
-                serialPortx.StopBits = StopBits.One;
-            //设置校验位
-            if (comboBoxCheak.Text == "无")
-                serialPortx.Parity = Parity.None;
-            else if (comboBoxCheak.Text == "奇校验")
-                serialPortx.Parity = Parity.Odd;
-            else if (comboBoxCheak.Text == "偶校验")
-                serialPortx.Parity = Parity.Even;
-            else
-                serialPortx.Parity = Parity.None;
-            //打开串口
             try
             {
+                serialPortx.WriteTimeout = 1000;
+                // ReadTo in the modem boot step gives up after 100 ms, so its loop can see a stop
+                // or an overtime.
+                serialPortx.ReadTimeout = 100;
+                serialPortx.NewLine = "\r\n";
+                serialPortx.PortName = comboBoxSerialPort.Text;    ///串口名 
+                //设置串口波特率
+                serialPortx.BaudRate = Convert.ToInt32(comboBoxBaudRate.Text);  ///设置波特率
+                //串口数据位
+                serialPortx.DataBits = Convert.ToInt32(comboBoxDataBit.Text);
+                //串口停止位
+                if (comboBoxStopBit.Text == "1.0")
+                    serialPortx.StopBits = StopBits.One;
+                else if (comboBoxStopBit.Text == "1.5")
+                    serialPortx.StopBits = StopBits.OnePointFive;
+                else if (comboBoxStopBit.Text == "2.0")
+                    serialPortx.StopBits = StopBits.Two;
+                else
+                    serialPortx.StopBits = StopBits.One;
+                //设置校验位
+                if (comboBoxCheak.Text == "无")
+                    serialPortx.Parity = Parity.None;
+                else if (comboBoxCheak.Text == "奇校验")
+                    serialPortx.Parity = Parity.Odd;
+                else if (comboBoxCheak.Text == "偶校验")
+                    serialPortx.Parity = Parity.Even;
+                else
+                    serialPortx.Parity = Parity.None;
+                //打开串口
                 serialPortx.Open();
                 if (serialPortx.IsOpen)
                 {
@@ -233,8 +233,10 @@ namespace DianTai
                         textBoxBrowse.Text = null;
                         progressBar1.Value = 0;
                         DWNInfo.CntNum = 0;
-                        // The stream stays open after browsing; ProcessSendData seeks in it and
-                        // reads it during the transfer.
+                        // The stream stays open after browsing, until the next file is opened;
+                        // ProcessSendData seeks in it and reads it during the transfer.
+                        if (BinRead != null)
+                            BinRead.Close();
                         fs = new FileStream(OpenDWNFile.FileName, FileMode.Open, FileAccess.Read);
                         BinRead = new BinaryReader(fs);
                         DWNInfo.Len = BinRead.BaseStream.Length;
@@ -281,6 +283,8 @@ namespace DianTai
                         textBoxBrowse.Text = null;
                         progressBar1.Value = 0;
                         DWNInfo.CntNum = 0;
+                        if (BinRead != null)
+                            BinRead.Close();
                         fs = new FileStream(OpenDWNFile.FileName, FileMode.Open, FileAccess.Read);
                         BinRead = new BinaryReader(fs);
                         DWNInfo.Len = BinRead.BaseStream.Length;
@@ -375,14 +379,22 @@ namespace DianTai
                 }
                 else if (radioButtonCTRL.Checked == true)
                 {
-                    // The panel packet is 256 raw bytes with no XOR, no padding and no trailer.
-                    // Example: 256 bytes of 0x01 sum to 0x100, so bytes 256 and 257 are 0x01 and
-                    // 0x00.
+                    // The panel packet is 256 raw bytes with no XOR and no trailer. Past the end
+                    // of the file it is filled with 0xFF, which counts in the checksum but not in
+                    // CntNum. Example: 256 bytes of 0x01 sum to 0x100, so bytes 256 and 257 are
+                    // 0x01 and 0x00.
                     for (cnt = 0; cnt < 256; cnt++)
                     {
-                        CMD_DATA_BYTE[cnt] = BinRead.ReadByte();
+                        if ((DWNInfo.CntNum) < DWNInfo.Len)
+                        {
+                            CMD_DATA_BYTE[cnt] = BinRead.ReadByte();
+                            DWNInfo.CntNum++;
+                        }
+                        else
+                        {
+                            CMD_DATA_BYTE[cnt] = 0XFF;
+                        }
                         sum += (int)CMD_DATA_BYTE[cnt];
-                        DWNInfo.CntNum++;
                     }
                     progressBar1.Value = DWNInfo.CntNum;
 
@@ -464,9 +476,17 @@ namespace DianTai
                     {
                         string text = "into boot";//要查找的字符串
                         // In modem mode this step waits for text rather than a fixed-length ack.
-                        // With ReadTimeout at -1, ReadTo blocks this thread until that text
-                        // arrives.
-                        string strRead = serialPortx.ReadTo(text); //注意这里！！
+                        // ReadTo waits up to ReadTimeout for it; on a timeout the loop checks
+                        // IsComplete and waits again.
+                        string strRead;
+                        try
+                        {
+                            strRead = serialPortx.ReadTo(text); //注意这里！！
+                        }
+                        catch (TimeoutException)
+                        {
+                            continue;
+                        }
                         // Whatever followed the text is dropped so the next step's exact-length
                         // check starts from an empty buffer.
                         serialPortx.DiscardInBuffer();
@@ -603,12 +623,12 @@ namespace DianTai
         {
             while (UpdateProcess.IsComplete == false)
             {
-                // Only one command is sent per acknowledged step. Clearing IsSuccess afterwards
-                // makes this thread wait for the next ack.
+                // Only one command is sent per acknowledged step. Clearing IsSuccess before sending
+                // makes this thread wait for the next ack, even one that comes back at once.
                 if ((UpdateProcess.IsSuccess == true) && (TimeOutCnt < 30))
                 {
-                    ProcessSendData();
                     UpdateProcess.IsSuccess = false;
+                    ProcessSendData();
                     TimeOutCnt = 1;
                 }
                 else

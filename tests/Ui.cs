@@ -15,7 +15,7 @@ namespace DianTai.Tests
     /// <summary>
     /// Drives the real form as a user does, against the radio stand-in in stubs/. A timer on the
     /// test's thread answers each window that opens: a message box with Reply, keeping its text in
-    /// Messages, and any other window once through OnDialog.
+    /// Messages, and any other window through OnDialog, once each time it opens.
     /// </summary>
     sealed class Ui : IDisposable
     {
@@ -55,6 +55,7 @@ namespace DianTai.Tests
             {
                 return; // a worker thread opened or closed a window meanwhile
             }
+            answered.RemoveWhere(w => !w.Visible); // the file dialog's window comes back
             foreach (Form window in open.Where(w => w != Form && w.Visible && answered.Add(w)))
             {
                 FieldInfo text = window.GetType().GetField("msgbox_text", Hidden);

@@ -56,7 +56,8 @@ namespace DianTai.Tests
         [Fact]
         public void PanelUpdateWritesTheFileIntoTheRadio()
         {
-            Update("radioButtonCTRL", "panel.upg", 768, 768);
+            // The last packet runs past the end of the file and is filled with 0xFF.
+            Update("radioButtonCTRL", "panel.upg", 700, 768);
         }
 
         [Fact]
@@ -122,6 +123,23 @@ namespace DianTai.Tests
                 // Workers still running would report the overtime after about 2.9 s.
                 ui.Pump(4000);
                 Assert.DoesNotContain(Overtime, ui.Messages);
+            }
+
+            // A modem update against a radio that never sends "into boot": after Stop, a panel
+            // update gets every answer.
+            using (Ui ui = new Ui())
+            {
+                ui.Show();
+                ui.Firmware("modem.dwn", 512);
+                ui.Firmware("panel.upg", 256);
+                ui.Open(ui.Radio());
+                ui.Select("radioButtonINSIDE", Path.Combine(ui.Dir, "modem.dwn"));
+                ui.Click("buttonUpdateStart");
+                ui.Pump(500);
+                ui.Click("buttonUpdataStop");
+                ui.Select("radioButtonCTRL", Path.Combine(ui.Dir, "panel.upg"));
+                ui.Click("buttonUpdateStart");
+                ui.WaitFor(() => ui.Messages.Last() == "Update firmware Successfully！");
             }
         }
 
