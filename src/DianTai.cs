@@ -174,9 +174,8 @@ namespace DianTai
                     comboBoxSerialPort.Enabled = false;
                     comboBoxBaudRate.Enabled = false;
                     labelSerialStatus.Text = "Serial Port：Opened ";
-                    // 0xff is ID_CMD_UPDATE_BOOT_IGNORE, a step that no send or receive branch
-                    // handles.
-                    UpdateProcess.Step = 0xff;
+                    // No send or receive branch handles this step.
+                    UpdateProcess.Step = ID_CMD_UPDATE_BOOT_IGNORE;
                 }
             }
             catch (Exception ex)
@@ -609,7 +608,8 @@ namespace DianTai
                 }
                 else
                 {
-                    // Any step without a branch here, such as 0xFF, ends the receive loop.
+                    // Any step without a branch here, such as ID_CMD_UPDATE_BOOT_IGNORE, ends the
+                    // receive loop.
                     UpdateProcess.IsComplete = true;
                 }
             }
@@ -696,8 +696,7 @@ namespace DianTai
                     this.buttonUpdataStop.Enabled = true;
                     this.buttonUpdateStart.Enabled = false;
                     this.buttonBrowse.Enabled = false;
-                    // Step 1 is ID_CMD_UPDATE_BOOT_FIRST.
-                    this.UpdateProcess.Step = 1;
+                    this.UpdateProcess.Step = ID_CMD_UPDATE_BOOT_FIRST;
                     if ((radioButtonCTRL.Checked == true) || (radioButtonINSIDE.Checked == true))
                     {
                         radioButtonCTRL.Enabled = false;//关闭切换
