@@ -214,7 +214,6 @@ namespace DianTai
         {
             if (radioButtonCTRL.Checked == true)
             {
-                FolderBrowserDialog dlg = new FolderBrowserDialog();
                 OpenDWNFile.InitialDirectory = System.Windows.Forms.Application.StartupPath + "\\";//指定文件对话框显示的初始目录。
                 OpenDWNFile.RestoreDirectory = true;
                 // The filter also records which kind of file was picked, and
@@ -250,12 +249,10 @@ namespace DianTai
                             // The progress maximum is rounded up to a whole page so the padded
                             // CntNum can be assigned to Value. For example, 1000 % 512 = 488, then
                             // 512 − 488 = 24, giving a maximum of 1024.
-                            int Temp = progressBar1.Maximum % 512;
-                            Temp = 512 - Temp;
-                            progressBar1.Maximum += Temp;
+                            progressBar1.Maximum += 512 - progressBar1.Maximum % 512;
                         }
                         textBoxDWNBinFileSize.Text = DWNInfo.Len.ToString();
-                        textBoxBrowse.Text = OpenDWNFile.FileName.ToString();
+                        textBoxBrowse.Text = OpenDWNFile.FileName;
                         buttonUpdateStart.Enabled = true;
                     }
                     catch
@@ -266,7 +263,6 @@ namespace DianTai
             }
             else if (radioButtonINSIDE.Checked == true)
             {
-                FolderBrowserDialog dlg = new FolderBrowserDialog();
                 OpenDWNFile.InitialDirectory = System.Windows.Forms.Application.StartupPath + "\\";//指定文件对话框显示的初始目录。
                 OpenDWNFile.RestoreDirectory = true;
                 OpenDWNFile.Filter = "(*.dwn)|*.dwn";
@@ -291,12 +287,10 @@ namespace DianTai
                         progressBar1.Maximum = Convert.ToInt32(DWNInfo.Len);
                         if ((progressBar1.Maximum % 512) != 0)
                         {
-                            int Temp = progressBar1.Maximum % 512;
-                            Temp = 512 - Temp;
-                            progressBar1.Maximum += Temp;
+                            progressBar1.Maximum += 512 - progressBar1.Maximum % 512;
                         }
                         textBoxDWNBinFileSize.Text = DWNInfo.Len.ToString();
-                        textBoxBrowse.Text = OpenDWNFile.FileName.ToString();
+                        textBoxBrowse.Text = OpenDWNFile.FileName;
                         buttonUpdateStart.Enabled = true;
                     }
                     catch
@@ -335,7 +329,7 @@ namespace DianTai
             }
             else if (UpdateProcess.Step == ID_CMD_UPDATE_BOOT_CODE)
             {
-                int cnt, sum = 0; int Vl = 0; int Vw = 0;
+                int cnt, sum = 0;
                 // CntNum is the byte count sent so far, so each packet is read starting from that
                 // offset.
                 BinRead.BaseStream.Seek(DWNInfo.CntNum, SeekOrigin.Begin);
@@ -357,9 +351,7 @@ namespace DianTai
 
                         // The payload goes out unchanged; only the checksum is taken over each
                         // byte XORed with 0x33. A 0xFF padding byte adds 0xCC (204) to the sum.
-                        byte Temp = CMD_DATA_BYTE[cnt];
-                        Temp = (byte)(Temp ^ 0X33);
-                        sum += (int)Temp;
+                        sum += CMD_DATA_BYTE[cnt] ^ 0X33;
                         DWNInfo.CntNum++;
                     }
                     progressBar1.Value = DWNInfo.CntNum;
@@ -367,10 +359,8 @@ namespace DianTai
                     // The checksum is sent high byte first and is cut to its low 16 bits. For a
                     // page of 512 padding bytes the sum is 512 × 204 = 104448 (0x19800), so bytes
                     // 512 and 513 are 0x98 and 0x00.
-                    Vl = (int)sum >> 8;
-                    Vw = (int)sum;
-                    CMD_DATA_BYTE[512] = (byte)(Vl);
-                    CMD_DATA_BYTE[513] = (byte)(Vw);
+                    CMD_DATA_BYTE[512] = (byte)(sum >> 8);
+                    CMD_DATA_BYTE[513] = (byte)sum;
                     // The modem packet is 512 data bytes, then two checksum bytes, then this
                     // trailer byte, which is why CMD_DATA_BYTE holds 515 bytes.
                     CMD_DATA_BYTE[514] = 0X03;
@@ -393,7 +383,7 @@ namespace DianTai
                         {
                             CMD_DATA_BYTE[cnt] = 0XFF;
                         }
-                        sum += (int)CMD_DATA_BYTE[cnt];
+                        sum += CMD_DATA_BYTE[cnt];
                     }
                     progressBar1.Value = DWNInfo.CntNum;
 
@@ -401,10 +391,8 @@ namespace DianTai
                     // 256 with Len 1024 shows 25%.
                     labelProcess.Text = Convert.ToString(DWNInfo.CntNum * 100 / DWNInfo.Len) + "%";
 
-                    Vl = (int)sum >> 8;
-                    Vw = (int)sum;
-                    CMD_DATA_BYTE[256] = (byte)Vl;
-                    CMD_DATA_BYTE[257] = (byte)Vw;
+                    CMD_DATA_BYTE[256] = (byte)(sum >> 8);
+                    CMD_DATA_BYTE[257] = (byte)sum;
                     serialPortx.Write(CMD_DATA_BYTE, 0, 258);
                 }
 
@@ -477,10 +465,9 @@ namespace DianTai
                         // In modem mode this step waits for text rather than a fixed-length ack.
                         // ReadTo waits up to ReadTimeout for it; on a timeout the loop checks
                         // IsComplete and waits again.
-                        string strRead;
                         try
                         {
-                            strRead = serialPortx.ReadTo(text); //注意这里！！
+                            serialPortx.ReadTo(text);
                         }
                         catch (TimeoutException)
                         {
