@@ -157,11 +157,11 @@ namespace DianTai
                 else
                     serialPortx.StopBits = StopBits.One;
                 //设置校验位
-                if (comboBoxCheak.Text == "无")
+                if (comboBoxParity.Text == "无")
                     serialPortx.Parity = Parity.None;
-                else if (comboBoxCheak.Text == "奇校验")
+                else if (comboBoxParity.Text == "奇校验")
                     serialPortx.Parity = Parity.Odd;
-                else if (comboBoxCheak.Text == "偶校验")
+                else if (comboBoxParity.Text == "偶校验")
                     serialPortx.Parity = Parity.Even;
                 else
                     serialPortx.Parity = Parity.None;
@@ -404,7 +404,7 @@ namespace DianTai
                 UpdateProcess.Step = ID_CMD_UPDATE_BOOT_IGNORE;
 
                 buttonUpdateStart.Enabled = true;
-                buttonUpdataStop.Enabled = false;
+                buttonUpdateStop.Enabled = false;
                 buttonBrowse.Enabled = true;
                 labelTips.Visible = false;
                 labelProcess.Text = (DWNInfo.CntNum * 100 / DWNInfo.Len).ToString() + "%";
@@ -631,7 +631,7 @@ namespace DianTai
                         {
                             // This runs on the send thread, so the stop handler touches controls
                             // from outside the UI thread.
-                            buttonUpdataStop_Click(new object(), new EventArgs());
+                            buttonUpdateStop_Click(new object(), new EventArgs());
                         }
                     }
                 }
@@ -680,7 +680,7 @@ namespace DianTai
                 // it up again.
                 if (System.Windows.Forms.MessageBox.Show("Is serial Parameter OK？", "Radio Update Software", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
                 {
-                    this.buttonUpdataStop.Enabled = true;
+                    this.buttonUpdateStop.Enabled = true;
                     this.buttonUpdateStart.Enabled = false;
                     this.buttonBrowse.Enabled = false;
                     this.UpdateProcess.Step = ID_CMD_UPDATE_BOOT_FIRST;
@@ -738,7 +738,7 @@ namespace DianTai
             AboutMeForm.ShowDialog(this);
         }
 
-        private void buttonUpdataStop_Click(object sender, EventArgs e)
+        private void buttonUpdateStop_Click(object sender, EventArgs e)
         {
             radioButtonCTRL.Enabled = true;//打开切换
             radioButtonINSIDE.Enabled = true;//打开切换
@@ -752,7 +752,7 @@ namespace DianTai
             UpdateProcess.Step = ID_CMD_UPDATE_BOOT_IGNORE;
 
             buttonUpdateStart.Enabled = true;
-            buttonUpdataStop.Enabled = false;
+            buttonUpdateStop.Enabled = false;
             buttonBrowse.Enabled = true;
             labelTips.Visible = false;
             labelProcess.Text = (DWNInfo.CntNum * 100 / DWNInfo.Len).ToString() + "%";
@@ -789,13 +789,13 @@ namespace DianTai
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DianTai));
             this.groupBoxSerialSet = new System.Windows.Forms.GroupBox();
             this.labelSerialStatus = new System.Windows.Forms.Label();
-            this.labelCheak = new System.Windows.Forms.Label();
-            this.comboBoxCheak = new System.Windows.Forms.ComboBox();
+            this.labelParity = new System.Windows.Forms.Label();
+            this.comboBoxParity = new System.Windows.Forms.ComboBox();
             this.labelBaudRate = new System.Windows.Forms.Label();
             this.comboBoxBaudRate = new System.Windows.Forms.ComboBox();
             this.buttonOff = new System.Windows.Forms.Button();
             this.buttonTurnOn = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelStopBit = new System.Windows.Forms.Label();
             this.comboBoxStopBit = new System.Windows.Forms.ComboBox();
             this.labelDataBit = new System.Windows.Forms.Label();
             this.comboBoxDataBit = new System.Windows.Forms.ComboBox();
@@ -809,7 +809,7 @@ namespace DianTai
             this.buttonBrowse = new System.Windows.Forms.Button();
             this.groupBoxProcess = new System.Windows.Forms.GroupBox();
             this.labelProcess = new System.Windows.Forms.Label();
-            this.buttonUpdataStop = new System.Windows.Forms.Button();
+            this.buttonUpdateStop = new System.Windows.Forms.Button();
             this.labelTips = new System.Windows.Forms.Label();
             this.buttonUpdateStart = new System.Windows.Forms.Button();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
@@ -830,13 +830,13 @@ namespace DianTai
             // groupBoxSerialSet
             // 
             this.groupBoxSerialSet.Controls.Add(this.labelSerialStatus);
-            this.groupBoxSerialSet.Controls.Add(this.labelCheak);
-            this.groupBoxSerialSet.Controls.Add(this.comboBoxCheak);
+            this.groupBoxSerialSet.Controls.Add(this.labelParity);
+            this.groupBoxSerialSet.Controls.Add(this.comboBoxParity);
             this.groupBoxSerialSet.Controls.Add(this.labelBaudRate);
             this.groupBoxSerialSet.Controls.Add(this.comboBoxBaudRate);
             this.groupBoxSerialSet.Controls.Add(this.buttonOff);
             this.groupBoxSerialSet.Controls.Add(this.buttonTurnOn);
-            this.groupBoxSerialSet.Controls.Add(this.label2);
+            this.groupBoxSerialSet.Controls.Add(this.labelStopBit);
             this.groupBoxSerialSet.Controls.Add(this.comboBoxStopBit);
             this.groupBoxSerialSet.Controls.Add(this.labelDataBit);
             this.groupBoxSerialSet.Controls.Add(this.comboBoxDataBit);
@@ -858,28 +858,28 @@ namespace DianTai
             this.labelSerialStatus.TabIndex = 12;
             this.labelSerialStatus.Text = "Port State: None";
             // 
-            // labelCheak
+            // labelParity
             // 
-            this.labelCheak.AutoSize = true;
-            this.labelCheak.Location = new System.Drawing.Point(1, 150);
-            this.labelCheak.Name = "labelCheak";
-            this.labelCheak.Size = new System.Drawing.Size(77, 12);
-            this.labelCheak.TabIndex = 11;
-            this.labelCheak.Text = "Parity Bit：";
+            this.labelParity.AutoSize = true;
+            this.labelParity.Location = new System.Drawing.Point(1, 150);
+            this.labelParity.Name = "labelParity";
+            this.labelParity.Size = new System.Drawing.Size(77, 12);
+            this.labelParity.TabIndex = 11;
+            this.labelParity.Text = "Parity Bit：";
             // 
-            // comboBoxCheak
+            // comboBoxParity
             // 
-            this.comboBoxCheak.Enabled = false;
-            this.comboBoxCheak.FormattingEnabled = true;
-            this.comboBoxCheak.Items.AddRange(new object[] {
+            this.comboBoxParity.Enabled = false;
+            this.comboBoxParity.FormattingEnabled = true;
+            this.comboBoxParity.Items.AddRange(new object[] {
             "无",
             "奇校验",
             "偶校验"});
-            this.comboBoxCheak.Location = new System.Drawing.Point(80, 147);
-            this.comboBoxCheak.Name = "comboBoxCheak";
-            this.comboBoxCheak.Size = new System.Drawing.Size(88, 20);
-            this.comboBoxCheak.TabIndex = 10;
-            this.comboBoxCheak.Text = "无";
+            this.comboBoxParity.Location = new System.Drawing.Point(80, 147);
+            this.comboBoxParity.Name = "comboBoxParity";
+            this.comboBoxParity.Size = new System.Drawing.Size(88, 20);
+            this.comboBoxParity.TabIndex = 10;
+            this.comboBoxParity.Text = "无";
             // 
             // labelBaudRate
             // 
@@ -926,14 +926,14 @@ namespace DianTai
             this.buttonTurnOn.UseVisualStyleBackColor = true;
             this.buttonTurnOn.Click += new System.EventHandler(this.buttonTurnOn_Click);
             // 
-            // label2
+            // labelStopBit
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(13, 118);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(65, 12);
-            this.label2.TabIndex = 5;
-            this.label2.Text = "Stop Bit：";
+            this.labelStopBit.AutoSize = true;
+            this.labelStopBit.Location = new System.Drawing.Point(13, 118);
+            this.labelStopBit.Name = "labelStopBit";
+            this.labelStopBit.Size = new System.Drawing.Size(65, 12);
+            this.labelStopBit.TabIndex = 5;
+            this.labelStopBit.Text = "Stop Bit：";
             // 
             // comboBoxStopBit
             // 
@@ -1052,7 +1052,7 @@ namespace DianTai
             // groupBoxProcess
             // 
             this.groupBoxProcess.Controls.Add(this.labelProcess);
-            this.groupBoxProcess.Controls.Add(this.buttonUpdataStop);
+            this.groupBoxProcess.Controls.Add(this.buttonUpdateStop);
             this.groupBoxProcess.Controls.Add(this.labelTips);
             this.groupBoxProcess.Controls.Add(this.buttonUpdateStart);
             this.groupBoxProcess.Controls.Add(this.progressBar1);
@@ -1073,16 +1073,16 @@ namespace DianTai
             this.labelProcess.Text = "0%";
             this.labelProcess.Visible = false;
             // 
-            // buttonUpdataStop
+            // buttonUpdateStop
             // 
-            this.buttonUpdataStop.Enabled = false;
-            this.buttonUpdataStop.Location = new System.Drawing.Point(351, 96);
-            this.buttonUpdataStop.Name = "buttonUpdataStop";
-            this.buttonUpdataStop.Size = new System.Drawing.Size(102, 23);
-            this.buttonUpdataStop.TabIndex = 3;
-            this.buttonUpdataStop.Text = "Stop Update";
-            this.buttonUpdataStop.UseVisualStyleBackColor = true;
-            this.buttonUpdataStop.Click += new System.EventHandler(this.buttonUpdataStop_Click);
+            this.buttonUpdateStop.Enabled = false;
+            this.buttonUpdateStop.Location = new System.Drawing.Point(351, 96);
+            this.buttonUpdateStop.Name = "buttonUpdateStop";
+            this.buttonUpdateStop.Size = new System.Drawing.Size(102, 23);
+            this.buttonUpdateStop.TabIndex = 3;
+            this.buttonUpdateStop.Text = "Stop Update";
+            this.buttonUpdateStop.UseVisualStyleBackColor = true;
+            this.buttonUpdateStop.Click += new System.EventHandler(this.buttonUpdateStop_Click);
             // 
             // labelTips
             // 
@@ -1214,7 +1214,7 @@ namespace DianTai
         private System.Windows.Forms.GroupBox groupBoxSerialSet;
         private System.Windows.Forms.Label labelSerialPort;
         private System.Windows.Forms.ComboBox comboBoxSerialPort;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelStopBit;
         private System.Windows.Forms.ComboBox comboBoxStopBit;
         private System.Windows.Forms.Label labelDataBit;
         private System.Windows.Forms.ComboBox comboBoxDataBit;
@@ -1228,8 +1228,8 @@ namespace DianTai
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.Label labelBaudRate;
         private System.Windows.Forms.ComboBox comboBoxBaudRate;
-        private System.Windows.Forms.Label labelCheak;
-        private System.Windows.Forms.ComboBox comboBoxCheak;
+        private System.Windows.Forms.Label labelParity;
+        private System.Windows.Forms.ComboBox comboBoxParity;
         private System.Windows.Forms.Label labelSerialStatus;
         private System.Windows.Forms.MenuStrip menuStripOption;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemOption;
@@ -1243,7 +1243,7 @@ namespace DianTai
         private System.Windows.Forms.Label labelTips;
         private System.Windows.Forms.RadioButton radioButtonCTRL;
         private System.Windows.Forms.RadioButton radioButtonINSIDE;
-        private System.Windows.Forms.Button buttonUpdataStop;
+        private System.Windows.Forms.Button buttonUpdateStop;
         private System.Windows.Forms.Label labelProcess;
     }
 }

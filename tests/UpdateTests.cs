@@ -106,7 +106,7 @@ namespace DianTai.Tests
                 Assert.False(ui.Get<SerialPort>("serialPortx").IsOpen);
                 Assert.True(ui.Get<Button>("buttonTurnOn").Enabled);
                 Assert.False(ui.Get<Button>("buttonOff").Enabled);
-                Assert.False(ui.Get<Button>("buttonUpdataStop").Enabled);
+                Assert.False(ui.Get<Button>("buttonUpdateStop").Enabled);
             }
         }
 
@@ -115,10 +115,10 @@ namespace DianTai.Tests
         {
             using (Ui ui = Started())
             {
-                Assert.True(ui.Get<Button>("buttonUpdataStop").Enabled);
+                Assert.True(ui.Get<Button>("buttonUpdateStop").Enabled);
                 Assert.False(ui.Get<RadioButton>("radioButtonCTRL").Enabled);
                 ui.Pump(500);
-                ui.Click("buttonUpdataStop");
+                ui.Click("buttonUpdateStop");
                 AssertSetBack(ui);
                 // Workers still running would report the overtime after about 2.9 s.
                 ui.Pump(4000);
@@ -136,7 +136,7 @@ namespace DianTai.Tests
                 ui.Select("radioButtonINSIDE", Path.Combine(ui.Dir, "modem.dwn"));
                 ui.Click("buttonUpdateStart");
                 ui.Pump(500);
-                ui.Click("buttonUpdataStop");
+                ui.Click("buttonUpdateStop");
                 ui.Select("radioButtonCTRL", Path.Combine(ui.Dir, "panel.upg"));
                 ui.Click("buttonUpdateStart");
                 ui.WaitFor(() => ui.Messages.Last() == "Update firmware Successfully！");
@@ -174,7 +174,7 @@ namespace DianTai.Tests
         {
             ui.Pump(200);
             Assert.True(ui.Get<Button>("buttonUpdateStart").Enabled);
-            Assert.False(ui.Get<Button>("buttonUpdataStop").Enabled);
+            Assert.False(ui.Get<Button>("buttonUpdateStop").Enabled);
             Assert.True(ui.Get<Button>("buttonBrowse").Enabled);
             Assert.False(ui.Get<Label>("labelTips").Visible);
             Assert.Equal(0, ui.Get<ProgressBar>("progressBar1").Value);
