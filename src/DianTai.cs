@@ -58,8 +58,8 @@ namespace DianTai
         }
         t_UpdateProcess UpdateProcess;
 
-        public bool CMD_CAMP_FLAG = false;
-        public int CMD_CAMP_CNT = 0;
+        public bool CMD_COMP_FLAG = false;
+        public int CMD_COMP_CNT = 0;
         public int CMD_DATA_CNT = 0;
         bool IsReceving = false;
         #endregion
@@ -434,18 +434,18 @@ namespace DianTai
                         // CMD_DATA_CNT is only ever set to 0 in this class, so acks land at the
                         // start of data, where the comparison looks.
                         CMD_DATA_CNT = 0;
-                        CMD_CAMP_CNT = 0;
+                        CMD_COMP_CNT = 0;
 
                         // A mismatch resets the count to zero, so the count equals the ack length
                         // only when every byte matched.
                         for (int cnt = 0; cnt < ACK_BOOT_BYTE.Length; cnt++)
                         {
                             if (data[cnt] == ACK_BOOT_BYTE[cnt])
-                                CMD_CAMP_CNT++;
+                                CMD_COMP_CNT++;
                             else
-                                CMD_CAMP_CNT = 0;
+                                CMD_COMP_CNT = 0;
                         }
-                        if (CMD_CAMP_CNT == ACK_BOOT_BYTE.Length)
+                        if (CMD_COMP_CNT == ACK_BOOT_BYTE.Length)
                         {
                             DWNInfo.ErrorCnt = 0;
                             // Advancing Step and setting IsSuccess together hands the turn to the
@@ -485,16 +485,16 @@ namespace DianTai
                         {
                             serialPortx.Read(data, CMD_DATA_CNT, ACK_BOOT_BYTE.Length);
                             CMD_DATA_CNT = 0;
-                            CMD_CAMP_CNT = 0;
+                            CMD_COMP_CNT = 0;
 
                             for (int cnt = 0; cnt < ACK_BOOT_BYTE.Length; cnt++)
                             {
                                 if (data[cnt] == ACK_BOOT_BYTE[cnt])
-                                    CMD_CAMP_CNT++;
+                                    CMD_COMP_CNT++;
                                 else
-                                    CMD_CAMP_CNT = 0;
+                                    CMD_COMP_CNT = 0;
                             }
-                            if (CMD_CAMP_CNT == ACK_BOOT_BYTE.Length)
+                            if (CMD_COMP_CNT == ACK_BOOT_BYTE.Length)
                             {
                                 DWNInfo.ErrorCnt = 0;
                                 UpdateProcess.Step = ID_CMD_UPDATE_BOOT_START;
@@ -509,15 +509,15 @@ namespace DianTai
                     {
                         serialPortx.Read(data, CMD_DATA_CNT, ACK_START_BYTE.Length);
                         CMD_DATA_CNT = 0;
-                        CMD_CAMP_CNT = 0;
+                        CMD_COMP_CNT = 0;
                         for (int cnt = 0; cnt < ACK_START_BYTE.Length; cnt++)
                         {
                             if (data[cnt] == ACK_START_BYTE[cnt])
-                                CMD_CAMP_CNT++;
+                                CMD_COMP_CNT++;
                             else
-                                CMD_CAMP_CNT = 0;
+                                CMD_COMP_CNT = 0;
                         }
-                        if (CMD_CAMP_CNT == ACK_START_BYTE.Length)
+                        if (CMD_COMP_CNT == ACK_START_BYTE.Length)
                         {
                             DWNInfo.ErrorCnt = 0;
                             UpdateProcess.Step = ID_CMD_UPDATE_BOOT_PAGE;
@@ -532,15 +532,15 @@ namespace DianTai
                     {
                         serialPortx.Read(data, CMD_DATA_CNT, ACK_PAGE_BYTE.Length);
                         CMD_DATA_CNT = 0;
-                        CMD_CAMP_CNT = 0;
+                        CMD_COMP_CNT = 0;
                         for (int cnt = 0; cnt < ACK_PAGE_BYTE.Length; cnt++)
                         {
                             if (data[cnt] == ACK_PAGE_BYTE[cnt])
-                                CMD_CAMP_CNT++;
+                                CMD_COMP_CNT++;
                             else
-                                CMD_CAMP_CNT = 0;
+                                CMD_COMP_CNT = 0;
                         }
-                        if (CMD_CAMP_CNT == ACK_PAGE_BYTE.Length)
+                        if (CMD_COMP_CNT == ACK_PAGE_BYTE.Length)
                         {
                             UpdateProcess.Step = ID_CMD_UPDATE_BOOT_CODE;
                             UpdateProcess.IsSuccess = true;
@@ -553,15 +553,15 @@ namespace DianTai
                     {
                         serialPortx.Read(data, CMD_DATA_CNT, ACK_DATA_BYTE.Length);
                         CMD_DATA_CNT = 0;
-                        CMD_CAMP_CNT = 0;
+                        CMD_COMP_CNT = 0;
                         for (int cnt = 0; cnt < ACK_DATA_BYTE.Length; cnt++)
                         {
                             if (data[cnt] == ACK_DATA_BYTE[cnt])
-                                CMD_CAMP_CNT++;
+                                CMD_COMP_CNT++;
                             else
-                                CMD_CAMP_CNT = 0;
+                                CMD_COMP_CNT = 0;
                         }
-                        if (CMD_CAMP_CNT == ACK_DATA_BYTE.Length)
+                        if (CMD_COMP_CNT == ACK_DATA_BYTE.Length)
                         {
                             // The last ack has arrived once CntNum reaches Len. In modem mode
                             // CntNum is page-rounded, so it may pass Len.
