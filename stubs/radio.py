@@ -1,7 +1,6 @@
 #!/usr/bin/env python3
-"""Stand-in for the radio, not a radio: plays a radio bootloader's side of the update protocol
-(../shared/JOBS.md) on a pseudo-terminal whose slave side is linked to --port, so the tool can open
-it as a serial port. Good data packets are written to --out; --silent answers nothing.
+"""Stand-in for the radio, not a radio: plays a radio bootloader's side of the update protocol on
+a pseudo-terminal whose slave side is linked to --port, so the tool can open it as a serial port. Good data packets are written to --out; --silent answers nothing.
 
 python3 stubs/radio.py --port PATH --out FILE [--modem] [--silent]
 """
